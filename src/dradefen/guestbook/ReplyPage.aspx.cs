@@ -75,7 +75,7 @@ namespace dradefen.guestbook
         }
       else
         {
-          Response.Redirect("admin/login.aspx");
+          Response.Redirect("admin/index.aspx");
         }
     }
 

@@ -25,6 +25,7 @@ namespace dradefen.guestbook
     protected System.Web.UI.WebControls.LinkButton linkbtPri;
     protected System.Web.UI.WebControls.LinkButton linkbtNext;
     protected System.Web.UI.WebControls.LinkButton lbLogout;
+    protected System.Web.UI.WebControls.LinkButton LinkButton1;
     protected System.Web.UI.WebControls.DropDownList DropDownList;
     public string titleinfo;                           //声明titleinfo，作为公开的变量使用，供在外部获取留言板名称
 
@@ -40,8 +41,8 @@ namespace dradefen.guestbook
           getlynum();
           bindly();
           bindddl();
-          bindinfo();
         }
+      bindinfo();  //标题在回发(翻页、删除)后也要显示
 	  }        
 
     #region Web 窗体设计器生成的代码
@@ -64,6 +65,7 @@ namespace dradefen.guestbook
         this.linkbtNext.Click += new System.EventHandler(this.linkbtNext_Click);
         this.DropDownList.SelectedIndexChanged += new System.EventHandler(this.DropDownList_SelectedIndexChanged);
         this.lbLogout.Click += new System.EventHandler(this.lbLogout_Click);
+        this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
         this.Load += new System.EventHandler(this.Page_Load);
       }
     #endregion

@@ -15,6 +15,7 @@ namespace dradefen.guestbook
 		protected System.Web.UI.WebControls.TextBox tbMail;
 		protected System.Web.UI.WebControls.TextBox tbWeb;
 		protected System.Web.UI.WebControls.Button btOk;
+		protected System.Web.UI.WebControls.LinkButton LinkButton1;
 		protected System.Web.UI.WebControls.RegularExpressionValidator RegularExpressionValidator1;
 		protected System.Web.UI.WebControls.RegularExpressionValidator RegularExpressionValidator2;
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator1;
@@ -72,6 +73,7 @@ namespace dradefen.guestbook
 		{    
 			this.ddlTx.SelectedIndexChanged += new System.EventHandler(this.ddlTx_SelectedIndexChanged);
 			this.btOk.Click += new System.EventHandler(this.btOk_Click);
+			this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -104,7 +106,7 @@ namespace dradefen.guestbook
 			// Encoding runs before the replacements so the inserted &nbsp; and <br/> survive as
 			// markup. Only "\r\n" becomes a line break, so a lone "\n" stays as is.
 			string content = Server.HtmlEncode(tbContent.Text.Trim()).Replace(" ","&nbsp;").Replace("\r\n","<br/>");
-			dbGb db = new dbGb();
+			GuestbookDb db = new GuestbookDb();
 			System.Data.OleDb.OleDbConnection conn = db.createCon();
 			conn.Open();
 			System.Data.OleDb.OleDbCommand cmd;

@@ -16,6 +16,7 @@ namespace dradefen.guestbook.admin
     protected System.Web.UI.WebControls.TextBox tbName;
     protected System.Web.UI.WebControls.TextBox tbPass;
     protected System.Web.UI.WebControls.Button btLogin;
+    protected System.Web.UI.WebControls.Button btCancel;
     protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator1;
     protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator2;
 
@@ -44,6 +45,7 @@ namespace dradefen.guestbook.admin
     private void InitializeComponent()
     {    
       this.btLogin.Click += new System.EventHandler(this.btLogin_Click);
+      this.btCancel.Click += new System.EventHandler(this.btCancel_Click);
       this.Load += new System.EventHandler(this.Page_Load);
 
     }

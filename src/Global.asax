@@ -1,0 +1,1 @@
+<%@ Application Codebehind="gb/Global.asax.cs" Inherits="gb.Global" %>

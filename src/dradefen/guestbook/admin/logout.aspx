@@ -1,0 +1,1 @@
+<%@ Page Language="c#" Codebehind="logout.aspx.cs" AutoEventWireup="false" Inherits="dradefen.guestbook.admin.logout" %>
