@@ -48,9 +48,7 @@ public class AdministratorJobs
         b.Post(delete);
         Assert.DoesNotContain(last, b.Html);
         Assert.Contains("<td>版主</td>", b.Html);
-        b = new Browser(site);
-        b.Login(last, "pw");
-        Assert.Equal("admin/index.aspx", b.Page);
+        Assert.Equal("admin/index.aspx", Browser.LandsOn(site, last, "pw"));
     }
 
     [Fact]
@@ -60,10 +58,8 @@ public class AdministratorJobs
         Browser.Account(site, moderator, "pw", false);
         Browser.Account(site, administrator, "pw", true);
         Admin(administrator, "pw");
-        var b = new Browser(site);
-        b.Login(moderator, "pw");
-        Assert.Equal("admin/temp.aspx", b.Page);
-        b = Admin();
+        Assert.Equal("admin/temp.aspx", Browser.LandsOn(site, moderator, "pw"));
+        var b = Admin();
         foreach (string name in new[] { "a'b", "a=b" })
         {
             b.Post("", "tbAname", name, "tbApass", "pw", "btAdd", "添加");
@@ -71,9 +67,7 @@ public class AdministratorJobs
         }
         b.Post("", "tbAname", moderator, "tbApass", "other", "btAdd", "添加");
         Assert.Contains("此用户名已经存在", b.Html);
-        b = new Browser(site);
-        b.Login(moderator, "other");
-        Assert.Equal("admin/index.aspx", b.Page);
+        Assert.Equal("admin/index.aspx", Browser.LandsOn(site, moderator, "other"));
     }
 
     [Fact]

@@ -22,10 +22,8 @@ public class ModeratorJobs
     [Fact]
     public void LoginSendsEachToItsPageAndRefusesAWrongPassword()
     {
-        var b = new Browser(site);
-        b.Login("admin", "admin");
-        Assert.Equal("admin/administrato.aspx", b.Page);
-        b = Moderator();
+        Assert.Equal("admin/administrato.aspx", Browser.LandsOn(site, "admin", "admin"));
+        var b = Moderator();
         Assert.Equal("admin/temp.aspx", b.Page);
         b.Get("admin/index.aspx");
         Assert.Equal("admin/temp.aspx", b.Page);        // already logged in goes straight on
@@ -85,7 +83,14 @@ public class ModeratorJobs
         Assert.Equal("hf.aspx", b.Page);
         b.Post("", "tbContent", "谢谢 <i>\r\n再见", "OkButton", "回复");
         Assert.Equal("index.aspx", b.Page);
-        Assert.Contains(text + "<p><font color=#FF0000>版主" + moderator + "的回复:</font><br><br>谢谢&nbsp;&lt;i&gt;<br/>再见</p>", b.Html);
+        string answer = text + "<p><font color=#FF0000>版主" + moderator + "的回复:</font><br><br>谢谢&nbsp;&lt;i&gt;<br/>再见</p>";
+        Assert.Contains(answer, b.Html);
+        b = new Browser(site);
+        b.Login("admin", "admin");
+        b.Get("index.aspx");
+        b.Click(b.Button(text, "ReplyImageButton"));
+        b.Post("", "tbContent", "好", "OkButton", "回复");
+        Assert.Contains(answer + "<p><font color=#FF0000>管理员admin的回复:</font><br><br>好</p>", b.Html);
         Assert.DoesNotContain("冒充", b.Html);
     }
 

@@ -127,6 +127,14 @@ public class Browser
         Post("", "tbName", name, "tbPass", password, "btLogin", "登录");
     }
 
+    // the page where a new browser lands after logging in
+    public static string LandsOn(Site site, string name, string password)
+    {
+        var b = new Browser(site);
+        b.Login(name, password);
+        return b.Page;
+    }
+
     // an account made on the administrator's page by the README's administrator
     public static void Account(Site site, string name, string password, bool administrator)
     {
