@@ -34,7 +34,7 @@ http {
   }
 }
 CONF
-fastcgi-mono-server4 --applications=/:"$root" --socket=unix:"$run/fcgi.sock" &
+fastcgi-mono-server4 --applications=/:"$root" --socket=unix --filename="$run/fcgi.sock" &
 nginx -c "$run/nginx.conf" 2>/dev/null &
 echo "guestbook: http://127.0.0.1:$port/dradefen/guestbook/index.aspx"
 wait
