@@ -37,9 +37,8 @@ public sealed class Site : IDisposable
         server = Process.Start(start);
         for (int i = 0; ; i++)
         {
-            try { if (new Browser(this).Get("index.aspx").Contains("lbLynum")) return; }
-            catch (HttpRequestException) when (i < 120) { }
-            System.Threading.Thread.Sleep(500);
+            try { new Browser(this).Get("index.aspx"); return; }   // refused, or 502 until Mono listens
+            catch (Exception) when (i < 120) { System.Threading.Thread.Sleep(500); }
         }
     }
 
