@@ -141,10 +141,21 @@ namespace dradefen.guestbook
           objCon1.Open();
           int id=System.Convert.ToInt32(e.CommandArgument);
           OleDbCommand objCmd1=new OleDbCommand("delete from guestbook where Gid="+id,objCon1);
-          objCmd1.ExecuteNonQuery();
-          objCon1.Close();
+          try
+            {
+              objCmd1.ExecuteNonQuery();
+            }
+          finally
+            {
+              objCon1.Close();
+            }
+          //删去本页唯一一条留言后回到上一页，下拉框只留现有的页
+          if((Repeater.Items.Count==1)&&(int.Parse(CurrentPageLabel.Text)>1))
+            CurrentPageLabel.Text=System.Convert.ToString(int.Parse(CurrentPageLabel.Text)-1);
           getlynum();
           bindly();
+          while(DropDownList.Items.Count>System.Convert.ToInt32(lbAllpgnum.Text))
+            DropDownList.Items.RemoveAt(DropDownList.Items.Count-1);
         }
       else
         {

@@ -24,7 +24,7 @@ namespace dradefen.guestbook
 		protected System.Web.UI.WebControls.TextBox tbContent;
 		protected System.Web.UI.WebControls.RegularExpressionValidator RegularExpressionValidator3;
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator2;
-		public static int x;
+		public int x;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -121,9 +121,16 @@ namespace dradefen.guestbook
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@Gqq",qq));
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@Gweb",web));
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@Gmail",mail));
-			cmd.ExecuteNonQuery();
-			// The connection is closed before Redirect, which ends the response.
-			conn.Close();
+			// The connection is closed before Redirect, which ends the response, and also when the
+			// insert fails.
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 			Response.Redirect("index.aspx");
 		}
 

@@ -53,6 +53,7 @@ namespace dradefen.guestbook.admin
 
     private void btLogin_Click(object sender, System.EventArgs e)
     {
+      string name=tbName.Text.Trim().Replace("'","").Replace("=","");
       string pwd=tbPass.Text.Trim();
       string eptPwd=FormsAuthentication.HashPasswordForStoringInConfigFile(pwd,"md5");    //加密方式必须与管理时一致(md5)
       GuestbookDb db1=new GuestbookDb();
@@ -60,13 +61,22 @@ namespace dradefen.guestbook.admin
       objCon1.Open();
       //验证用户名和密码
       OleDbCommand objCmd1=new OleDbCommand("select count(*) from admin_admin where Aname=? and Apass=?",objCon1);
-      objCmd1.Parameters.AddWithValue("?",tbName.Text.Trim().Replace("'","").Replace("=",""));
+      objCmd1.Parameters.AddWithValue("?",name);
       objCmd1.Parameters.AddWithValue("?",eptPwd);
-      int count=System.Convert.ToInt32(objCmd1.ExecuteScalar());
+      int count;
+      try
+        {
+          count=System.Convert.ToInt32(objCmd1.ExecuteScalar());
+        }
+      catch
+        {
+          objCon1.Close();
+          throw;
+        }
       if(count>=1)
         {
           OleDbDataAdapter objDap1=new OleDbDataAdapter("select Atype from admin_admin where Aname=?",objCon1);
-          objDap1.SelectCommand.Parameters.AddWithValue("?",tbName.Text.Trim());
+          objDap1.SelectCommand.Parameters.AddWithValue("?",name);
           objCon1.Close();
           DataSet objSet1=new DataSet();
           objDap1.Fill(objSet1);
@@ -74,13 +84,13 @@ namespace dradefen.guestbook.admin
           if(s=="版主")
             {
               Session.Add("admin","banzhu");
-              Session.Add("uname",tbName.Text.Trim());
+              Session.Add("uname",name);
               Response.Redirect("temp.aspx");
             }
           else if(s=="管理员")
             {
               Session.Add("admin","admin_admin");
-              Session.Add("uname",tbName.Text.Trim());
+              Session.Add("uname",name);
               Response.Redirect("administrato.aspx");
             }
         }
