@@ -24,14 +24,14 @@ namespace dradefen.guestbook
 		protected System.Web.UI.WebControls.TextBox tbContent;
 		protected System.Web.UI.WebControls.RegularExpressionValidator RegularExpressionValidator3;
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator2;
-		public int x;
+		public int faceIndex;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!IsPostBack)
 			{
 				// On the first visit the first image is selected and previewed.
-				x=0;
+				faceIndex=0;
 				bindddl();
 			}
 		}
@@ -50,9 +50,9 @@ namespace dradefen.guestbook
 						ddlTx.Items.Add(new System.Web.UI.WebControls.ListItem(fileName,sPhysicalPath+"\\"+fileName));
 				}
 			}
-			// x must be below the item count built above. The preview uses the file name (Text),
+			// faceIndex must be below the item count built above. The preview uses the file name (Text),
 			// while Value holds the physical path.
-			ddlTx.SelectedIndex = x;
+			ddlTx.SelectedIndex = faceIndex;
 			imageFace.Src = "images\\touxiang\\"+ddlTx.SelectedItem.Text;
 		}
 
@@ -80,9 +80,9 @@ namespace dradefen.guestbook
 
 		private void ddlTx_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// The index is kept in x because the list is rebuilt and must reselect the same
+			// The index is kept in faceIndex because the list is rebuilt and must reselect the same
 			// position.
-			x = ddlTx.SelectedIndex;
+			faceIndex = ddlTx.SelectedIndex;
 			// bindddl only appends items, so the list is cleared first; without this every change
 			// would duplicate the file list.
 			ddlTx.Items.Clear();
