@@ -57,14 +57,14 @@ namespace dradefen.guestbook.admin
       int count=System.Convert.ToInt32(objCmd1.ExecuteScalar());
       if(count>=1)
         {
-          string name=this.tbNew.Text.Trim();
-          string pwd1=FormsAuthentication.HashPasswordForStoringInConfigFile(name,"md5");
+          string newPwd=this.tbNew.Text.Trim();
+          string eptNewPwd=FormsAuthentication.HashPasswordForStoringInConfigFile(newPwd,"md5");
           OleDbCommand objCmd2=new OleDbCommand("update admin_admin set Apass=? where Aname=?",objCon1);
-          objCmd2.Parameters.AddWithValue("?",pwd1);
+          objCmd2.Parameters.AddWithValue("?",eptNewPwd);
           objCmd2.Parameters.AddWithValue("?",lbName.Text);
           objCmd2.ExecuteNonQuery();
           objCon1.Close();
-          Response.Write("<script>alert('修改成功, 您现在的密码为 "+name+" 请牢记!');</script>");
+          Response.Write("<script>alert('修改成功, 您现在的密码为 "+newPwd+" 请牢记!');</script>");
         }
       else
         {
