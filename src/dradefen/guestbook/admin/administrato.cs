@@ -122,11 +122,11 @@ namespace dradefen.guestbook.admin
  
     private void DataGrid_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
     {
-      int i=System.Convert.ToInt32(DataGrid.DataKeys[e.Item.ItemIndex]);
+      int id=System.Convert.ToInt32(DataGrid.DataKeys[e.Item.ItemIndex]);
       GuestbookDb db1=new GuestbookDb();
       OleDbConnection objCon1=db1.createCon1();
       objCon1.Open();
-      OleDbCommand objCmd1=new OleDbCommand("delete from admin_admin where Aid="+i,objCon1);
+      OleDbCommand objCmd1=new OleDbCommand("delete from admin_admin where Aid="+id,objCon1);
       objCmd1.ExecuteNonQuery();
       objCon1.Close();
       if((DataGrid.Items.Count==1)&&(DataGrid.CurrentPageIndex>0))

@@ -80,14 +80,14 @@ namespace dradefen.guestbook.admin
           objCon1.Close();
           DataSet objSet1=new DataSet();
           objDap1.Fill(objSet1);
-          string s=objSet1.Tables[0].Rows[0]["Atype"].ToString();
-          if(s=="版主")
+          string atype=objSet1.Tables[0].Rows[0]["Atype"].ToString();
+          if(atype=="版主")
             {
               Session.Add("admin","banzhu");
               Session.Add("uname",name);
               Response.Redirect("temp.aspx");
             }
-          else if(s=="管理员")
+          else if(atype=="管理员")
             {
               Session.Add("admin","admin_admin");
               Session.Add("uname",name);
