@@ -44,8 +44,7 @@ namespace dradefen.guestbook
       if((string)Session["admin"]=="banzhu"||(string)Session["admin"]=="admin_admin")
         {
           string content=Server.HtmlEncode(tbContent.Text.Trim()).Replace(" ","&nbsp;").Replace("\r\n","<br/>");
-          string uname;
-          uname=(string)Session["uname"];
+          string uname=(string)Session["uname"];
           int gid=System.Convert.ToInt32(Session["gid"]);
           GuestbookDb db1=new GuestbookDb();
           OleDbConnection objCon1=db1.createCon();

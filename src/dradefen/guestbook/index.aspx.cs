@@ -192,7 +192,7 @@ namespace dradefen.guestbook
 
     private void DropDownList_SelectedIndexChanged(object sender, System.EventArgs e)
     {
-      CurrentPageLabel.Text=System.Convert.ToString(int.Parse(DropDownList.SelectedIndex.ToString())+1);
+      CurrentPageLabel.Text=System.Convert.ToString(DropDownList.SelectedIndex+1);
       bindly();
     }
 
