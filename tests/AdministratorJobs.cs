@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 10 to 15: the administrator's page and the message page.
+// The administrator's page and the message page.
 [Collection("site")]
 public class AdministratorJobs
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 4 to 9 and 16: log in, the moderator's pages, delete and answer messages, log out.
+// Log in, the moderator's pages, delete and answer messages, log out.
 [Collection("site")]
 public class ModeratorJobs
 {

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 1 to 3: read, page through and write messages.
+// Read, page through and write messages.
 [Collection("site")]
 public class PublicPages
 {
